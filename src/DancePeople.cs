@@ -15,7 +15,8 @@ public class DancePeople : MonoBehaviour
         None,
         GetOn,
         GetOff,
-        WalkForward
+        WalkForward,
+        Arriving
     }
 
 

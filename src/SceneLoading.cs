@@ -17,6 +17,7 @@ public class SceneLoading : MonoBehaviour {
         {
             // The current scene name is passed so the drop-down can start on it.
             changeButton.Init(sceneList.nameList, Application.loadedLevelName);
+            changeButton.onValueChanged.AddListener(LoadScene);
         }
         loadingSprite.fillAmount = 0;
     }

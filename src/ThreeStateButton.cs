@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ThreeStateButton : MonoBehaviour
+{
+    public bool choosed;
+}
