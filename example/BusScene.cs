@@ -106,10 +106,9 @@ public class BusScene
     }
 
     /// <summary>
-    /// Lays out the seats as the editor does, gives each rider a seat and sets them walking its
-    /// get-on path, one after another.
+    /// Lays out the seats as the editor does.
     /// </summary>
-    public List<BusSeatPosition> Board()
+    public void Layout()
     {
         Host.ContextMenu(seats, "GetSeatPositionArray");
         foreach (BusSeatPosition seat in seats.emptySeatPositions)
@@ -117,6 +116,13 @@ public class BusScene
             Host.ContextMenu(seat, "GetSeatedStatePosition");
         }
         Host.ContextMenu(seats, "CaculateSeatInfo");
+    }
+
+    /// <summary>
+    /// Gives each rider a seat and sets them walking its get-on path, one after another.
+    /// </summary>
+    public List<BusSeatPosition> Board()
+    {
         List<BusSeatPosition> taken = seats.GetWalkOnSeatPositionList(ref riders);
         for (int i = 0; i < taken.Count; i++)
         {

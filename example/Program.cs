@@ -11,6 +11,7 @@ public static class Program
     {
         BusScene scene = BusScene.Build(5);
         Host.Frame(1f / 60f);
+        scene.Layout();
         var taken = scene.Board();
         Host.Run(12 * 60);
 

@@ -385,8 +385,8 @@ public class BusSeatManager : MonoBehaviour
         if (getOnFlag)
         {
             // Forbidden seats are released only when the empty seats are too few but empty and
-            // forbidden together exceed the request.
-            if (emptySeatPositions.Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count > count)
+            // forbidden together meet the request.
+            if (emptySeatPositions.Count < count && emptySeatPositions.Count + forbiddenSeatPositions.Count >= count)
             {
                 emptySeatPositions.AddRange(forbiddenSeatPositions);
                 forbiddenSeatPositions.Clear();
@@ -436,10 +436,11 @@ public class BusSeatManager : MonoBehaviour
 
             }
         }
-        // If this door is short, the remaining count is requested from the next door index.
+        // If this door is short, the remaining count is requested from the next door index; the
+        // last door goes on to the first.
         if (resultList.Count < count && doorIndex != -1 && selectedSeatPotision.Count > count)
         {
-            resultList.AddRange(GetSeatPositionList(getOnFlag, count - resultList.Count, doorIndex + 1));
+            resultList.AddRange(GetSeatPositionList(getOnFlag, count - resultList.Count, (doorIndex + 1) % getOnDoorPath.Count));
         }
 
         SortWalkOrder(ref resultList, getOnFlag);

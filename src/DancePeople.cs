@@ -554,16 +554,16 @@ public class DancePeople : MonoBehaviour
             {
                 if (i != nowPoint - 1)
                 {
-                    if (i - 1 >= 0)
+                    if (i >= 0)
                     {
-                        targetdistancevector = walkPoints[i].position - walkPoints[i - 1].position;
+                        targetdistancevector = walkPoints[i + 1].position - walkPoints[i].position;
                     }
                     targetdistancevector.y = 0;
                     targetDistance -= targetdistancevector.magnitude;
                 }
                 else
                 {
-                    if (i - 1 >= 0)
+                    if (i >= 0)
                     {
                         targetdistancevector = this.transform.position - walkPoints[i].position;
                     }
