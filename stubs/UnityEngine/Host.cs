@@ -16,6 +16,9 @@ namespace UnityEngine
         /// <summary>The build's level list, for loads by index.</summary>
         public static List<string> levels = new List<string>();
 
+        /// <summary>The levels added to the loaded one, until the next whole load.</summary>
+        public static List<string> additiveLevels = new List<string>();
+
         static List<GameObject> objects = new List<GameObject>();
         static List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static List<Invocation> invokes = new List<Invocation>();
@@ -425,6 +428,33 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Serialized arrays, lists and strings start empty, never null, as the Inspector makes them.</summary>
+        internal static void InitSerialized(Component component)
+        {
+            for (Type t = component.GetType(); t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && f.GetValue(component) == null)
+                    {
+                        Type type = f.FieldType;
+                        if (type == typeof(string))
+                        {
+                            f.SetValue(component, string.Empty);
+                        }
+                        else if (type.IsArray)
+                        {
+                            f.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
+                        }
+                        else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                        {
+                            f.SetValue(component, Activator.CreateInstance(type));
+                        }
+                    }
+                }
+            }
+        }
+
         static bool Serializable(Type type)
         {
             if (type.IsArray)
@@ -511,7 +541,7 @@ namespace UnityEngine
         public static string loadedLevelName { get; private set; }
 
         public static void LoadLevel(string name) { pendingLevel = name; }
-        public static void LoadLevelAdditive(string name) { Debug.Log("Loaded level " + name + " additively"); }
+        public static void LoadLevelAdditive(string name) { Host.additiveLevels.Add(name); }
         public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(Host.levels[index]); }
 
         public static AsyncOperation LoadLevelAsync(string name)
@@ -542,6 +572,7 @@ namespace UnityEngine
                 string level = pendingLevel;
                 pendingLevel = null;
                 Host.UnloadLevel();
+                Host.additiveLevels.Clear();
                 loadedLevelName = level;
             }
         }
@@ -550,6 +581,7 @@ namespace UnityEngine
         {
             pendingLevel = null;
             loading.Clear();
+            Host.additiveLevels.Clear();
             loadedLevelName = string.Empty;
         }
     }

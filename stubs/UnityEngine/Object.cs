@@ -161,6 +161,7 @@ namespace UnityEngine
                 }
             }
             Component component = (Component)Activator.CreateInstance(type, true);
+            Cloner.InitSerialized(component);
             component.go = this;
             components.Add(component);
             if (activeInHierarchy)
