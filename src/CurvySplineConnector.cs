@@ -103,7 +103,7 @@ public class CurvySplineConnector : MonoBehaviour
             target.Refresh();
         }
 
-        if (targetConnectType == CurvySplineConnectorType.LastConnectLast)
+        if (connectType == CurvySplineConnectorType.LastConnectLast)
         {
             // Points are walked backwards so the end-to-end join keeps the target's direction.
             for (int i = additionConnectSpline.ControlPointCount - 1; i >= 0; i--)

@@ -49,14 +49,12 @@ public class RandomSkin : MonoBehaviour
                     ReplaceMaterialArray(ref tempWheel, nowUsedMaterial, randomMaterial);	
                 }
 
-                // Set inside the loop, so renderers after the first look for the new material, not
-                // the old one.
-                nowUsedMaterial = randomMaterial;
-
                 // Writes back the edited copy; the assignment is what applies the change.
                 targetRendererList[i].sharedMaterials = tempWheel;
             }
         }
+        // Set after the loop, so every renderer looks for the same old material.
+        nowUsedMaterial = randomMaterial;
     }
 
     [ContextMenu("GetRendererList")]
