@@ -35,19 +35,20 @@ namespace UnityEngine
         /// <summary>Clears the scene, the clocks and the saved data, as a fresh start of the player.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects)
+            DG.Tweening.DOTween.Clear(false);
+            foreach (GameObject go in Objects())
             {
-                go.destroyed = true;
-                go.components.ForEach(c => c.destroyed = true);
+                if (!go.destroyed && go.transform.parent == null)
+                {
+                    DestroyNow(go);
+                }
             }
-            objects.Clear();
             destroys.Clear();
             invokes.Clear();
             coroutines.Clear();
             Time.Reset();
             Application.Reset();
             PlayerPrefs.DeleteAll();
-            DG.Tweening.DOTween.Clear(false);
             DarkTonic.MasterAudio.MasterAudio.Reset();
         }
 
@@ -102,13 +103,20 @@ namespace UnityEngine
                 }
             }
             DG.Tweening.DOTween.Tick(Time.deltaTime, Time.unscaledDeltaTime);
-            foreach (MonoBehaviour s in Scripts())
+            foreach (GameObject go in Objects())
             {
-                Animator animator = s.GetComponent<Animator>();
-                if (animator != null && s.isActiveAndEnabled && s.started)
+                Animator animator = go.GetComponent<Animator>();
+                if (animator == null || !animator.isActiveAndEnabled)
                 {
-                    animator.Advance(Time.deltaTime);
-                    Call(s, "OnAnimatorIK");
+                    continue;
+                }
+                animator.Advance(Time.deltaTime);
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c is MonoBehaviour && ((MonoBehaviour)c).isActiveAndEnabled && ((MonoBehaviour)c).started)
+                    {
+                        Call(c, "OnAnimatorIK");
+                    }
                 }
             }
             foreach (MonoBehaviour s in Scripts())
@@ -261,34 +269,34 @@ namespace UnityEngine
             if (go == null)
             {
                 Component component = (Component)obj;
-                if (component is MonoBehaviour && component.gameObject.activeInHierarchy && ((MonoBehaviour)component).awoken)
-                {
-                    if (((MonoBehaviour)component).enabled)
-                    {
-                        Call(component, "OnDisable");
-                    }
-                    Call(component, "OnDestroy");
-                }
+                Retire(component as MonoBehaviour);
                 component.destroyed = true;
                 component.gameObject.components.Remove(component);
                 return;
             }
             foreach (MonoBehaviour s in go.GetComponentsInChildren<MonoBehaviour>(true))
             {
-                if (s.awoken && s.gameObject.activeInHierarchy)
-                {
-                    if (s.enabled)
-                    {
-                        Call(s, "OnDisable");
-                    }
-                    Call(s, "OnDestroy");
-                }
+                Retire(s);
             }
             if (go.transform.parent != null)
             {
                 go.transform.parent.children.Remove(go.transform);
             }
             MarkDestroyed(go.transform);
+        }
+
+        /// <summary>OnDisable while active and enabled, then OnDestroy once it has awoken.</summary>
+        static void Retire(MonoBehaviour script)
+        {
+            if (script == null || !script.awoken)
+            {
+                return;
+            }
+            if (script.enabled && script.gameObject.activeInHierarchy)
+            {
+                Call(script, "OnDisable");
+            }
+            Call(script, "OnDestroy");
         }
 
         static void MarkDestroyed(Transform t)
