@@ -20,14 +20,6 @@ public class BusTests : EngineTest
         return rider;
     }
 
-    static void RunUntil(System.Func<bool> done, int maxFrames = 3000)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++)
-        {
-            Host.Frame(Dt);
-        }
-    }
-
     [Fact]
     public void RidersBoardThroughTheirDoorsAndSit()
     {

@@ -13,4 +13,15 @@ public abstract class EngineTest
     {
         Host.Reset();
     }
+
+    /// <summary>
+    /// Runs frames at 60 a second until done, or until 50 seconds have gone by.
+    /// </summary>
+    protected static void RunUntil(System.Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++)
+        {
+            Host.Frame(1f / 60f);
+        }
+    }
 }

@@ -7,14 +7,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static BusScene;
 
 public class LevelTests : EngineTest
 {
-    static T Add<T>(string name, Transform parent = null) where T : Component
-    {
-        return BusScene.Add<T>(name, parent);
-    }
-
     static Text LabelPair(string name)
     {
         Text label = Add<Text>(name);
@@ -126,17 +122,17 @@ public class LevelTests : EngineTest
         FinishSchool school = Add<FinishSchool>("School");
         school.animationStudentCount = 3;
         school.peopleload = school.gameObject.AddComponent<PeoplePrefabLoader>();
-        school.peopleload.peoplePrefabs.Add(BusScene.Rider("Student", new Vector3(0, 0, -50)));
+        school.peopleload.peoplePrefabs.Add(Rider("Student", new Vector3(0, 0, -50)));
         FinishSchoolAnimationPoint point = Add<FinishSchoolAnimationPoint>("Stage");
         point.transform.position = new Vector3(10, 0, 10);
         point.targetCamera = Add<Camera>("StageCamera");
         point.targetCamera.enabled = false;
         point.cameraTween = point.targetCamera.gameObject.AddComponent<FinishSchoolCameraTween>();
-        point.cameraTween.endPose = BusScene.Node("CameraEnd", null, new Vector3(10, 5, 0)).transform;
+        point.cameraTween.endPose = Node("CameraEnd", null, new Vector3(10, 5, 0)).transform;
         point.cameraTween.duration = 4;
         for (int i = 0; i < 3; i++)
         {
-            point.studentPosition.Add(BusScene.Node("Spot" + i, point.transform, new Vector3(i, 0, 0)).transform);
+            point.studentPosition.Add(Node("Spot" + i, point.transform, new Vector3(i, 0, 0)).transform);
         }
         school.schoolPoints.Add(point);
         Transform missions = new GameObject("Missions").transform;

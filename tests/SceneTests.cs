@@ -4,6 +4,7 @@ using LPHintInfo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BusScene;
 
 public class SceneTests : EngineTest
 {
@@ -17,24 +18,11 @@ public class SceneTests : EngineTest
         }
     }
 
-    static T Add<T>(string name, Transform parent = null) where T : Component
-    {
-        return BusScene.Add<T>(name, parent);
-    }
-
     static void StartIn(string level)
     {
         Host.levels = new List<string> { "Menu", "Game", "Loading" };
         Application.LoadLevel(level);
         Host.Frame(1f / 60f);
-    }
-
-    static void RunUntil(System.Func<bool> done, int maxFrames = 600)
-    {
-        for (int i = 0; i < maxFrames && !done(); i++)
-        {
-            Host.Frame(1f / 60f);
-        }
     }
 
     [Fact]

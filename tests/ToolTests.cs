@@ -6,14 +6,10 @@ using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BusScene;
 
 public class ToolTests : EngineTest
 {
-    static T Add<T>(string name, Transform parent = null) where T : Component
-    {
-        return BusScene.Add<T>(name, parent);
-    }
-
     static CurvySpline Spline(string name, params float[] xs)
     {
         CurvySpline spline = Add<CurvySpline>(name);
@@ -34,10 +30,10 @@ public class ToolTests : EngineTest
     [Fact]
     public void PivotMovesWhileChildrenStayInPlace()
     {
-        AnchorLocalPosition anchor = Add<AnchorLocalPosition>("Pivot", BusScene.Node("Root", null, new Vector3(10, 0, 0)).transform);
+        AnchorLocalPosition anchor = Add<AnchorLocalPosition>("Pivot", Node("Root", null, new Vector3(10, 0, 0)).transform);
         anchor.transform.parent.eulerAngles = new Vector3(0, 90, 0);
         anchor.transform.localPosition = new Vector3(2, 4, 6);
-        Transform child = BusScene.Node("Child", anchor.transform, new Vector3(1, 1, 1)).transform;
+        Transform child = Node("Child", anchor.transform, new Vector3(1, 1, 1)).transform;
         Vector3 childWorld = child.position;
         Host.InspectorReset(anchor);
         Assert.Equal(new Vector3(2, 4, 6), anchor.targetPosition);
@@ -53,7 +49,7 @@ public class ToolTests : EngineTest
     {
         Transform root = new GameObject("Car").transform;
         AxisForward axis = Add<AxisForward>("Mirror", root);
-        Transform target = BusScene.Node("MirrorTarget", root, new Vector3(0, 0, -5)).transform;
+        Transform target = Node("MirrorTarget", root, new Vector3(0, 0, -5)).transform;
         AxisForward lost = Add<AxisForward>("Lonely");
         Host.InspectorReset(axis);
         Host.InspectorReset(lost);
@@ -197,7 +193,7 @@ public class ToolTests : EngineTest
         EasyPrefabNode b = Add<EasyPrefabNode>("B", root.transform);
         b.transform.localPosition = new Vector3(0, 0, 2);
         b.transform.localScale = new Vector3(2, 2, 2);
-        Transform plain = BusScene.Node("Plain", root.transform, Vector3.zero).transform;
+        Transform plain = Node("Plain", root.transform, Vector3.zero).transform;
 
         root.GetNowData();
         Assert.Equal(new[] { 0, 1, 0 }, root.nodeList.Select(n => n.depth));
@@ -207,7 +203,7 @@ public class ToolTests : EngineTest
         MissionNode stepPrefab = Add<MissionNode>("StepPrefab");
         stepPrefab.gameObject.AddComponent<EasyPrefabNode>();
         root.nodeList[0].prefab = stepPrefab.gameObject;
-        root.nodeList[1].prefab = BusScene.Node("Marker", null, Vector3.zero);
+        root.nodeList[1].prefab = Node("Marker", null, Vector3.zero);
         root.nodeList[1].prefab.AddComponent<EasyPrefabNode>();
         root.LoadAsset();
         Host.Frame(0.1f);
@@ -228,7 +224,7 @@ public class ToolTests : EngineTest
         destroy.gameObject.SetActive(false);
         for (int i = 0; i < 5; i++)
         {
-            BusScene.Node("Prop" + i, destroy.transform, Vector3.zero);
+            Node("Prop" + i, destroy.transform, Vector3.zero);
         }
         Host.InspectorReset(destroy);
         destroy.keepCount = 2;
@@ -285,14 +281,14 @@ public class ToolTests : EngineTest
     public void StandPointsCollectTheChildPositions()
     {
         StudentsStanPoint stand = Add<StudentsStanPoint>("Stand");
-        BusScene.Node("P0", stand.transform, new Vector3(1, 0, 0));
-        BusScene.Node("P1", stand.transform, new Vector3(2, 0, 0)).SetActive(false);
+        Node("P0", stand.transform, new Vector3(1, 0, 0));
+        Node("P1", stand.transform, new Vector3(2, 0, 0)).SetActive(false);
         Host.ContextMenu(stand, "获取子点");
         Assert.Equal(new[] { new Vector3(1, 0, 0) }, stand.StandPoints);
 
         InitLevelDataNode node = Add<InitLevelDataNode>("Graduate");
         node.transform.position = new Vector3(10, 0, 10);
-        BusScene.Node("Up", node.transform, new Vector3(0, 0, 1));
+        Node("Up", node.transform, new Vector3(0, 0, 1));
         Host.ContextMenu(node, "获取点");
         Assert.Equal(new Vector3(10, 0, 11), node.upPosition.Single());
         Assert.Equal(4, node.GetRandomVector(4).Count);
