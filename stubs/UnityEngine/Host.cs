@@ -427,7 +427,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = engineType || f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-                    if (!serialized || f.IsNotSerialized || !Serializable(f.FieldType))
+                    if (!serialized || f.IsDefined(typeof(NonSerializedAttribute), false) || !Serializable(f.FieldType))
                     {
                         continue;
                     }
@@ -443,7 +443,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && f.GetValue(component) == null)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && f.GetValue(component) == null)
                     {
                         Type type = f.FieldType;
                         if (type == typeof(string))
