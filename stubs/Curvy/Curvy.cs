@@ -76,6 +76,6 @@ namespace FluffyUnderware.Curvy
     public class CurvySplineSegment : MonoBehaviour
     {
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Vector3 Position { get { return transform.position; } set { transform.position = value; } }
+        public Vector3 Position { get { return transform.position; } }
     }
 }

@@ -84,7 +84,6 @@ namespace UnityEngine
         public float GetIKPositionWeight(AvatarIKGoal goal) { return Get<float>("pw" + goal); }
         public float GetIKRotationWeight(AvatarIKGoal goal) { return Get<float>("rw" + goal); }
         public Vector3 GetIKPosition(AvatarIKGoal goal) { return Get<Vector3>("p" + goal); }
-        public Quaternion GetIKRotation(AvatarIKGoal goal) { return Get<Quaternion>("r" + goal); }
         public Vector3 GetIKHintPosition(AvatarIKHint hint) { return Get<Vector3>("p" + hint); }
         public float GetIKHintPositionWeight(AvatarIKHint hint) { return Get<float>("pw" + hint); }
     }
