@@ -82,8 +82,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         [NonSerialized]
         bool _activeSelf = true;
-        [NonSerialized]
-        string _goName;
 
         public int layer;
 
@@ -91,7 +89,7 @@ namespace UnityEngine
 
         internal GameObject(string name, bool asset, params Type[] types)
         {
-            _goName = name;
+            this.name = name;
             isAsset = asset;
             Type transformType = Array.Find(types, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
             Transform transform = (Transform)Activator.CreateInstance(transformType);
@@ -109,9 +107,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal override string GetName() { return _goName; }
-        internal override void SetName(string value) { _goName = value; }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
