@@ -436,9 +436,9 @@ public class BusSeatManager : MonoBehaviour
 
             }
         }
-        // If this door is short, the remaining count is requested from the next door index; the
-        // last door goes on to the first.
-        if (resultList.Count < count && doorIndex != -1 && selectedSeatPotision.Count > count)
+        // If this door is short and the seats still free cover the shortfall, the remaining count
+        // is requested from the next door index; the last door goes on to the first.
+        if (resultList.Count < count && doorIndex != -1 && selectedSeatPotision.Count >= count - resultList.Count)
         {
             resultList.AddRange(GetSeatPositionList(getOnFlag, count - resultList.Count, (doorIndex + 1) % getOnDoorPath.Count));
         }

@@ -173,14 +173,15 @@ public class DancePeople : MonoBehaviour
         PlayWalk();
 
         // If the passenger is already past the last point along its local x, walking resumes from
-        // the second-to-last point; otherwise it snaps to the first point and drops to the ground
-        // by raycast.
+        // the second-to-last point; otherwise it snaps to the first point, drops to the ground
+        // by raycast and walks the path from there.
         if (walkPoints[(walkPoints.Length - 1)].InverseTransformPoint(this.transform.position).x > 0)
         {
             nowPoint = (walkPoints.Length - 2);
         }
         else
         {
+            nowPoint = 0;
             this.transform.position = new Vector3(walkPoints[0].position.x, this.transform.position.y, walkPoints[0].position.z);
             RaycastHit hit;
             if (Physics.Raycast(this.transform.position, -this.transform.up, out hit))

@@ -106,6 +106,23 @@ public class BusTests : EngineTest
     }
 
     [Fact]
+    public void RidersAtAHeldBackDoorTakeTheSeatsStillFreeAtAnother()
+    {
+        BusScene scene = BusScene.Build(4);
+        scene.Layout();
+        scene.seats.ForbiddenLastSeats(0.5f);
+        List<DancePeople> front = scene.riders.Where(r => r.doorIndex == 0).ToList();
+        List<DancePeople> back = scene.riders.Where(r => r.doorIndex == 1).ToList();
+        scene.seats.GetWalkOnSeatPositionList(ref front);
+        List<BusSeatPosition> taken = scene.seats.GetWalkOnSeatPositionList(ref back);
+
+        Assert.Equal(2, taken.Count);
+        Assert.All(back, r => Assert.Equal(0, r.doorIndex));
+        Assert.Empty(scene.seats.emptySeatPositions);
+        Assert.Equal(4, scene.seats.forbiddenSeatPositions.Count);
+    }
+
+    [Fact]
     public void LeavingTakesUsedSeatsBackBackRowFirst()
     {
         BusScene scene = BusScene.Build(5);
@@ -161,6 +178,27 @@ public class BusTests : EngineTest
         Assert.Equal(path[3].position, boarding.transform.position);
         Assert.Equal(DancePeople.WalkingState.None, boarding.walkingState);
         Assert.True(boarding.CheckAnimatorState("Seated"));
+    }
+
+    [Fact]
+    public void ARiderSnappedToANewPathWalksItFromItsFirstPoint()
+    {
+        DancePeople rider = StartedRider(Vector3.zero);
+        rider.finishGetOffTweenTime = 0;
+        rider.WalkToTarget(new[] { Point(0, 0, 0), Point(0, 0, 1), Point(0, 0, 2) }, DancePeople.WalkingState.GetOff);
+        RunUntil(() => rider.walkingState == DancePeople.WalkingState.None);
+        Transform[] path = { Point(1, 0, 0), Point(1, 0, 3), Point(4, 0, 3), Point(4, 0, 0), Point(6, 0, 0) };
+        rider.WalkToTarget(path, false);
+        Assert.Equal(path[0].position, rider.transform.position);
+
+        bool reachedSecond = false;
+        RunUntil(() =>
+        {
+            reachedSecond |= (rider.transform.position - path[1].position).magnitude < rider.thresholdValue;
+            return rider.walkingState == DancePeople.WalkingState.None;
+        });
+        Assert.True(reachedSecond);
+        Assert.Equal(path[4].position, rider.transform.position);
     }
 
     [Fact]
