@@ -4,19 +4,20 @@ public class CityScene
 {
     public static string cityLevelName = "City";
 
-    // The level the city was last added to; a level load drops the city with it.
-    static string cityAddedTo;
+    // Made in the level the city was added to; a level load removes it with the city, so the
+    // next check adds the city again, the same level loaded again included.
+    static GameObject cityMarker;
 
     /// <summary>
     /// Loads the city level additively unless it is loaded already.
     /// </summary>
     public static void CityCheck()
     {
-        if (cityAddedTo == Application.loadedLevelName)
+        if (cityMarker != null)
         {
             return;
         }
-        cityAddedTo = Application.loadedLevelName;
+        cityMarker = new GameObject(cityLevelName);
         Application.LoadLevelAdditive(cityLevelName);
     }
 }

@@ -143,8 +143,9 @@ public class LevelTests : EngineTest
 
         graduate.MissionStart();
         Assert.False(level.rule.CarControl);
-        Host.Run(61);
-        Assert.Equal(3, school.nowStudents.Count);
+        Image black = GameObject.Find("FadeCanvas(Clone)").GetComponent<Image>();
+        RunUntil(() => school.nowStudents.Count == 3);
+        Assert.Equal(1, black.color.a);
         Assert.True(point.targetCamera.enabled);
         Assert.False(gameUI.activeSelf);
         Assert.False(MasterAudio.playlistPlaying);
@@ -162,6 +163,7 @@ public class LevelTests : EngineTest
         Assert.False(point.targetCamera.enabled);
         Assert.Empty(school.nowStudents);
         Assert.True(GameObject.Find("Student(Clone)") == null);
+        Assert.True(black == null);
         Assert.True(gameUI.activeSelf);
         Assert.Equal(Vector3.zero, controls.transform.localScale);
         Assert.Equal("InGame", MasterAudio.currentPlaylist);
@@ -418,7 +420,6 @@ public class LevelTests : EngineTest
         Assert.Equal("$0.99", buy.priceText.text);
 
         int money = Main.Sington().GetUserData().money;
-        SDKManager.Instance().interstitialsClosed = false;
         buy.ClickBuy();
         Assert.Equal(money, Main.Sington().GetUserData().money);
         Assert.False(SDKManager.Instance().interstitialsClosed);

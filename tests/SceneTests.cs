@@ -157,6 +157,11 @@ public class SceneTests : EngineTest
         Add<CitySceneAutoLoad>("CityNow").delayTime = 0;
         Host.Frame(0.1f);
         Assert.Equal(new[] { "City" }, Host.additiveLevels);
+
+        StartIn("Menu");
+        CityScene.CityCheck();
+        CityScene.CityCheck();
+        Assert.Equal(new[] { "City" }, Host.additiveLevels);
     }
 
     [Fact]

@@ -1,4 +1,6 @@
 using System;
+using UnityEngine;
+using UnityEngine.UI;
 using DG.Tweening;
 
 namespace LPHintInfo
@@ -6,23 +8,27 @@ namespace LPHintInfo
     public static class HintInfoManage
     {
         /// <summary>
-        /// Black-screen transition: onBlack runs once the screen has gone black after
-        /// blackTime, and onEnd after a further endTime.
+        /// Black-screen transition over the FadeCanvas prefab's fader, on unscaled time: it fades
+        /// to black over blackTime and runs onBlack, fades back over endTime and runs onEnd, then
+        /// removes itself.
         /// </summary>
         public static void PlayBlackEffect(Action onBlack, Action onEnd, float blackTime, float endTime)
         {
-            DOVirtual.DelayedCall(blackTime, () =>
+            Image fader = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("FadeCanvas"))).GetComponent<FadeEffect>().fader;
+            fader.color = new Color(0, 0, 0, 0);
+            fader.DOFade(1f, blackTime).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
             {
                 if (onBlack != null)
                 {
                     onBlack();
                 }
-                DOVirtual.DelayedCall(endTime, () =>
+                fader.DOFade(0f, endTime).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
                 {
                     if (onEnd != null)
                     {
                         onEnd();
                     }
+                    UnityEngine.Object.Destroy(fader.gameObject);
                 });
             });
         }

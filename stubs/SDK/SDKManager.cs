@@ -10,6 +10,12 @@ public class SDKManager
     public bool rewardAdReady = true;
     public bool interstitialsClosed;
 
+    static SDKManager()
+    {
+        // A fresh start of the player begins with a new SDK: unpaid, ad ready, interstitials on.
+        UnityEngine.Host.onReset += () => instance = null;
+    }
+
     public static SDKManager Instance()
     {
         if (instance == null)

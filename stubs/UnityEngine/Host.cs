@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the host's part. Host runs frames the way the
-// player does (Awake, OnEnable, Start, Update, Invoke, coroutines, tweens, the IK pass, OnGUI,
-// then end-of-frame destroys and level loads), and runs an Inspector item or Reset on request.
+// player does (Start, Update, Invoke, coroutines, tweens, the IK pass, OnGUI, then end-of-frame
+// destroys and level loads; Awake and OnEnable run as objects become active), and runs an
+// Inspector item or Reset on request.
 // Time, Application, Resources, PlayerPrefs, Debug, Random, Screen and GUI live here too.
 using System;
 using System.Collections;
@@ -32,6 +33,9 @@ namespace UnityEngine
             public float time;
         }
 
+        /// <summary>Run by Reset: the stand-ins built with the game put themselves back here.</summary>
+        public static event Action onReset;
+
         /// <summary>Clears the scene, the clocks and the saved data, as a fresh start of the player.</summary>
         public static void Reset()
         {
@@ -50,6 +54,10 @@ namespace UnityEngine
             Application.Reset();
             PlayerPrefs.DeleteAll();
             DarkTonic.MasterAudio.MasterAudio.Reset();
+            if (onReset != null)
+            {
+                onReset();
+            }
         }
 
         /// <summary>Runs count frames of dt seconds each.</summary>
@@ -545,8 +553,16 @@ namespace UnityEngine
         static string pendingLevel;
         static List<AsyncOperation> loading = new List<AsyncOperation>();
 
-        /// <summary>The last level loaded whole; additive loads leave it as it is.</summary>
-        public static string loadedLevelName { get; private set; }
+        static string loadedLevel;
+
+        /// <summary>
+        /// The last level loaded whole, before any load the build's first level; additive loads
+        /// leave it as it is.
+        /// </summary>
+        public static string loadedLevelName
+        {
+            get { return loadedLevel ?? (Host.levels.Count > 0 ? Host.levels[0] : string.Empty); }
+        }
 
         public static void LoadLevel(string name) { pendingLevel = name; }
         public static void LoadLevelAdditive(string name) { Host.additiveLevels.Add(name); }
@@ -581,7 +597,7 @@ namespace UnityEngine
                 pendingLevel = null;
                 Host.UnloadLevel();
                 Host.additiveLevels.Clear();
-                loadedLevelName = level;
+                loadedLevel = level;
             }
         }
 
@@ -590,7 +606,7 @@ namespace UnityEngine
             pendingLevel = null;
             loading.Clear();
             Host.additiveLevels.Clear();
-            loadedLevelName = string.Empty;
+            loadedLevel = null;
         }
     }
 
