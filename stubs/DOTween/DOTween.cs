@@ -1,6 +1,7 @@
 // Stand-in for DOTween (DG.Tweening): tweens, sequences and delayed calls that advance in the
 // engine stand-in's frame loop on scaled or unscaled time, interpolate, land exactly on their end
 // value and then call OnComplete.
+// As with DOTween's safe mode, a callback that throws is logged once and its tween ends.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -79,7 +80,14 @@ namespace DG.Tweening
                 {
                     if (onComplete != null)
                     {
-                        onComplete();
+                        try
+                        {
+                            onComplete();
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogError(e.GetType().Name + ": " + e.Message);
+                        }
                     }
                     return true;
                 }
