@@ -72,8 +72,17 @@ public class EasyPrefabNode : MonoBehaviour {
             if(nodeList[i].prefab == null)
             {
                 Debug.LogError("Prafab :" + nodeList[i].name + " is null");
-                // A skipped entry does not update posList, so entries below it attach to the
-                // previous object one level up.
+                // A skipped entry's parent takes its slot in posList, so entries below it attach
+                // one level up.
+                nowDepth = nodeList[i].depth;
+                if (posList.Count <= (nowDepth + 1))
+                {
+                    posList.Add(posList[nowDepth]);
+                }
+                else
+                {
+                    posList[nowDepth + 1] = posList[nowDepth];
+                }
                 continue;
             }
             nowDepth = nodeList[i].depth;

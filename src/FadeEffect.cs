@@ -47,11 +47,9 @@ public class FadeEffect : MonoBehaviour
 	}
 
 	void FadeOver(){
-		// With no mobj the overlay stays fully black and is never destroyed, so single stays set
-		// and later DoFade or scene-change calls do nothing.
-		if (mobj != null) {
-			fader.DOFade(0, ftime).SetEase(Ease.Linear).SetUpdate(true).OnComplete(FadeOver2).SetDelay(keeptime);
-		} 
+		// With or without mobj the overlay fades back and is destroyed, which frees single for
+		// later DoFade or scene-change calls.
+		fader.DOFade(0, ftime).SetEase(Ease.Linear).SetUpdate(true).OnComplete(FadeOver2).SetDelay(keeptime);
 	}
 
 	public void StartFade(){

@@ -108,7 +108,7 @@ public class FinishSchool : MonoBehaviour
     /// <param name="posNode"></param>
     public void PlayAnimation(int playindex, Action posNode = null)
     {
-        // Blocks a second play; nothing shown sets it back.
+        // Blocks a second play until AnimationEnd.
         if (isPlay)
         {
             return;
@@ -193,6 +193,9 @@ public class FinishSchool : MonoBehaviour
             Destroy(nowStudents[0].gameObject);
             nowStudents.Remove(nowStudents[0]);
         }
+        // The next animation makes its students afresh and may play again.
+        isInit = false;
+        isPlay = false;
 
 
         // UI control

@@ -86,7 +86,7 @@ public class MissionNode : EasyPrefabExData {
                 total--;
             }
 
-            if (total > 0)
+            if (!obj.GetComponent<MissionNode>().isComplete)
             {
                 obj.GetComponent<MissionNode>().MissionStart();
             }
@@ -94,7 +94,7 @@ public class MissionNode : EasyPrefabExData {
             {
                 Debug.Log("transform.parent.childCount:" + transform.parent.childCount);
 
-                // When the retries run out, the last sibling is started instead.
+                // When the retries run out on finished siblings, the last sibling is started instead.
                 a = transform.parent.childCount - 1;
                 obj = transform.parent.GetChild(a);
                 obj.GetComponent<MissionNode>().MissionStart();

@@ -123,10 +123,13 @@ public class SoundsStmosphere : MonoBehaviour {
         hasPlayGetOnSound = false;
         hasPlayGetOffSound = false;
         isDoorOpen = true;
-        // This captures the music volume at the moment the door opens; closing the door restores
-        // it directly.
-        fadeOutMusicOldVolume = MasterAudio.PlaylistMasterVolume;
-        fadeOutMusicCurrentVolume = fadeOutMusicOldVolume;
+        // This captures the music volume at the moment the door opens, unless the music is still
+        // lowered by an earlier opening; closing the door restores it directly.
+        if (fadeOutMusicCurrentVolume >= fadeOutMusicOldVolume)
+        {
+            fadeOutMusicOldVolume = MasterAudio.PlaylistMasterVolume;
+            fadeOutMusicCurrentVolume = fadeOutMusicOldVolume;
+        }
     }
     public float fadeOutMusicOldVolume = 1;
     public float fadeOutMusicCurrentVolume = 1;

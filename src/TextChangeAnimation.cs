@@ -117,10 +117,11 @@ public class TextChangeAnimation : MonoBehaviour
             nowTime = Time.time;
         }
 
-        // While a change is running, only the target moves; start value, duration and sound stay
-        // as they were, but the start time is reset above.
+        // While a change is running, the start value moves to the shown value and the target to
+        // the new one; duration and sound stay as they were, and the start time is reset above.
         if (isStartChange)
         {
+            startNum = currentNum;
             targetNum = num;
             return;
         }
@@ -145,12 +146,9 @@ public class TextChangeAnimation : MonoBehaviour
     /// </summary>
     private void ResetData()
     {
-        // Callbacks run before the state is cleared, so a callback that calls ChangeNum again
-        // still sees the running flag set and only sets the target.
-        if (EndEvent != null)
-        {
-            EndEvent();
-        }
+        // Callbacks run after the state is cleared, so a callback that calls ChangeNum again
+        // starts a new change.
+        System.Action endEvent = EndEvent;
         EndEvent = null;
         // 加速的Add
         addNum = 0;
@@ -165,6 +163,10 @@ public class TextChangeAnimation : MonoBehaviour
         {
             MasterAudio.StopAllOfSound(soundName);
         }
+        if (endEvent != null)
+        {
+            endEvent();
+        }
     }
 
     // 通过Text获取数字
@@ -174,9 +176,9 @@ public class TextChangeAnimation : MonoBehaviour
         {
             text = GetComponent<Text>();
         }
-        // Throws if the Text holds anything but a plain integer, including a prefix left by an
-        // earlier change.
-        return int.Parse(text.text);
+        // The integer at the end of the Text is read, so a prefix left by an earlier change is
+        // passed over; throws if there is none.
+        return int.Parse(System.Text.RegularExpressions.Regex.Match(text.text, @"-?\d+\s*$").Value);
     }
 
     private void Start()

@@ -29,9 +29,8 @@ public class UnlockStarShow : MonoBehaviour
             }
             else
             {
-                // Needs strictly more stars than required before showing the unlocked hint;
-                // exactly the needed count still shows the "won't be unlocked" text.
-                if (GameConfiguration.GetNowUnLockStar() > GameConfiguration.NeedUnlockStar)
+                // Reaching the needed count of stars shows the unlocked hint.
+                if (GameConfiguration.GetNowUnLockStar() >= GameConfiguration.NeedUnlockStar)
                 {
                     GetComponentInChildren<UITween>().Show();
                     ShowHintInfo.text = "Free Run Mode has been unlocked.You can go main menu to play.";
@@ -48,7 +47,7 @@ public class UnlockStarShow : MonoBehaviour
 
     public void ShowHint()
     {
-        if (GameConfiguration.GetNowUnLockStar() > GameConfiguration.NeedUnlockStar)
+        if (GameConfiguration.GetNowUnLockStar() >= GameConfiguration.NeedUnlockStar)
         {
             FreeModHit.ShowHit("New mode has been unlocked.",2);
         }

@@ -320,6 +320,14 @@ public class BusTests : EngineTest
         sounds.OpenBusDoor();
         sounds.PlayRandomGetOnSounds();
         Assert.Equal(3, clips.Count(c => c.isPlaying));
+        Host.Run(120);
+        sounds.CloseBusDoor();
+        Host.Run(10);
+        sounds.OpenBusDoor();
+        Host.Run(60);
+        sounds.CloseBusDoor();
+        Host.Run(120);
+        Assert.InRange(MasterAudio.PlaylistMasterVolume, 0.79f, 0.8f);
 
         sounds.PlayRandomSoundInList(ref sounds.getOffBusSounds, ref sounds.useGetOffBusSounds);
         Assert.Empty(sounds.useGetOffBusSounds);

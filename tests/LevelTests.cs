@@ -92,6 +92,18 @@ public class LevelTests : EngineTest
         nodes[3].isComplete = true;
         nodes[0].MissionComplete();
         Assert.True(nodes[5].isActive);
+
+        // With only sibling 3 unfinished, all four picks miss it one time in 16; a hit on the
+        // last retry must still start it.
+        nodes[3].isComplete = false;
+        int lastStarted = 0;
+        for (int i = 0; i < 3000; i++)
+        {
+            nodes[5].isActive = false;
+            nodes[0].MissionComplete();
+            lastStarted += nodes[5].isActive ? 1 : 0;
+        }
+        Assert.InRange(lastStarted, 1, 280);
     }
 
     [Fact]
@@ -174,6 +186,9 @@ public class LevelTests : EngineTest
 
         school.PlayAnimation((InitLevelDataNode)null);
         Assert.True(gameUI.activeSelf);
+        school.PlayAnimation(graduate);
+        Assert.False(gameUI.activeSelf);
+        Assert.Equal(3, school.nowStudents.Count);
     }
 
     [Fact]
@@ -307,6 +322,13 @@ public class LevelTests : EngineTest
         timed.ChangeNum(300, () => ended++);
         Host.Run(90);
         Assert.Equal(1, ended);
+        timed.ChangeNum(500, null, false, 1);
+        Host.Run(30);
+        timed.ChangeNum(600);
+        Host.Frame(1f / 60f);
+        Assert.InRange(int.Parse(timed.GetComponent<Text>().text), 395, 410);
+        Host.Run(61);
+        Assert.Equal("600", timed.GetComponent<Text>().text);
 
         TextChangeAnimation fast = Add<TextChangeAnimation>("Cash");
         fast.GetComponent<Text>().text = "500";
@@ -318,7 +340,9 @@ public class LevelTests : EngineTest
         Host.Run(60);
         Assert.Equal("$20", fast.GetComponent<Text>().text);
         Assert.Equal(2, ended);
-        Assert.Throws<System.FormatException>(() => fast.ChangeNum(30));
+        fast.ChangeNum("$", 30, () => fast.ChangeNum("$", 50));
+        Host.Run(130);
+        Assert.Equal("$50", fast.GetComponent<Text>().text);
     }
 
     [Fact]
@@ -350,11 +374,13 @@ public class LevelTests : EngineTest
         Host.Run(130);
         Assert.False(hint.gameObject.activeSelf);
 
-        new GDELevelDataData("level2").nowStars = 31;
+        new GDELevelDataData("level2").nowStars = 30;
         UnlockStarShow again = ((GameObject)Object.Instantiate(show.gameObject)).GetComponent<UnlockStarShow>();
         Host.Run(30);
         Assert.Equal("Free Run Mode has been unlocked.You can go main menu to play.", again.ShowHintInfo.text);
         Assert.Equal(Vector3.one, again.GetComponentInChildren<UITween>().transform.localScale);
+        again.ShowHint();
+        Assert.Equal("New mode has been unlocked.", hint.hitText.text);
 
         PlayerPrefs.SetInt("UnlockFreeMode", 1);
         UnlockStarShow unlocked = ((GameObject)Object.Instantiate(show.gameObject)).GetComponent<UnlockStarShow>();

@@ -63,6 +63,9 @@ public class SceneTests : EngineTest
         Host.Run(45);
         Assert.Equal(1, listener.faded);
         Assert.True(FadeEffect.single == null);
+        FadeEffect.DoFade(0.5f);
+        RunUntil(() => FadeEffect.single == null);
+        Assert.True(FadeEffect.single == null);
 
         FadeEffect.DoChangeScene("Game", 0.5f, 0.2f);
         RunUntil(() => FadeEffect.single == null);

@@ -215,6 +215,11 @@ public class ToolTests : EngineTest
         Assert.Equal(new Vector3(1, 1, 0), builtA.GetChild(0).position);
         Assert.Equal(2, root.transform.childCount);
         Assert.Same(plain, root.transform.GetChild(0));
+
+        root.nodeList[0].prefab = null;
+        root.LoadAsset();
+        Host.Frame(0.1f);
+        Assert.Equal(new Vector3(0, 1, 0), root.transform.GetChild(1).localPosition);
     }
 
     [Fact]
