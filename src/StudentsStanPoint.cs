@@ -10,7 +10,7 @@ public class StudentsStanPoint : MonoBehaviour {
 	{
 		var transfroms = GetComponentsInChildren<Transform> ();
 
-		// List is not cleared, so repeated use keeps appending points.
+		StandPoints.Clear ();
 		for (int i = 0; i < transfroms.Length; i++) {
 			if (transfroms [i] != transform) {
 				StandPoints.Add (transfroms [i].position);

@@ -88,8 +88,9 @@ public class TextChangeAnimation : MonoBehaviour
         {
             currentNum = GetNume();
         }
-        // No change is needed, so the callback is not added and never fires for this call.
-        if (currentNum == num)
+        // With no change running and none needed, the callback is not added and never fires for
+        // this call; a running change is still retargeted to the shown value.
+        if (currentNum == num && !isStartChange)
         {
             return;
         }
