@@ -65,7 +65,6 @@ public class BusSeatManager : MonoBehaviour
     public void ForbiddenLastSeats(float valuePercent)
     {
         var finalIndex = (int)(emptySeatPositions.Count * valuePercent);
-        var finalRowIndex = (int)(walkOnPath.Count * valuePercent);
 
         for (int i = 0; i < emptySeatPositions.Count; i++)
         {

@@ -22,7 +22,7 @@ public class CtrlChoose : MonoBehaviour
     {
         // nowType is not set from the stored value here; it keeps its default until Choose is
         // called.
-        nowChoose = (int)PlayerPrefs.GetInt("CtrlType", 0);
+        nowChoose = PlayerPrefs.GetInt("CtrlType", 0);
         Freash();
     }
 

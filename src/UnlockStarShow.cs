@@ -62,7 +62,7 @@ public class UnlockStarShow : MonoBehaviour
         var nowNum = GameConfiguration.GetNowUnLockStar();
 
         // Fraction of stars reached, clamped to 0..1 so the bar never goes past either end.
-        var value = Mathf.Clamp((float)nowNum / (float)GameConfiguration.NeedUnlockStar, 0, 1);
+        var value = Mathf.Clamp((float)nowNum / GameConfiguration.NeedUnlockStar, 0, 1);
         var pos = mask.anchoredPosition;
 
         // Interpolates between the empty and full x positions; with 0 and 200 and half the stars,
