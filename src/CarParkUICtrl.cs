@@ -108,12 +108,12 @@ public class CarParkUICtrl : MonoBehaviour
 
     public string GetTimeString(float mtime)
     {
-        // Despite the names, this splits seconds into minutes and seconds, e.g. 125.7 gives
-        // "02:05"; fractions are truncated, not rounded.
-        int hour = (int)(mtime / 60);
-        int miniute = (int)(mtime - hour * 60);
+        // Splits seconds into minutes and seconds, e.g. 125.7 gives "02:05"; fractions are
+        // truncated, not rounded.
+        int minute = (int)(mtime / 60);
+        int second = (int)(mtime - minute * 60);
 
-        return hour.ToString("00") + ":" + miniute.ToString("00");
+        return minute.ToString("00") + ":" + second.ToString("00");
 
     }
 

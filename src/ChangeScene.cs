@@ -65,11 +65,11 @@ public class ChangeScene : MonoBehaviour
     {
         GUI.depth = 0;
 
-        Color helpC = GUI.color;
+        Color savedColor = GUI.color;
         GUI.color = new Color(1, 1, 1, nowalpha);
         GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),image);
         // The colour is restored so later OnGUI drawing is not tinted.
-        GUI.color = helpC;
+        GUI.color = savedColor;
     }
 
     public static void StartChange(string scenename, float caddtime = 2)

@@ -97,8 +97,8 @@ public class CurvySplineConnector : MonoBehaviour
                 addPointList.Add(additionConnectSpline.ControlPoints[i].position);
                 // Each point is inserted before the first, so points end up reversed ahead of the
                 // start.
-                CurvySplineSegment ray = target.InsertBefore(null);
-                ray.position = additionConnectSpline.ControlPoints[i].position;
+                CurvySplineSegment insertedPoint = target.InsertBefore(null);
+                insertedPoint.position = additionConnectSpline.ControlPoints[i].position;
             }
             target.Refresh();
         }

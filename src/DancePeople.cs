@@ -287,10 +287,10 @@ public class DancePeople : MonoBehaviour
             // The yaw toward the target point is computed by setting forward and then restoring
             // the rotation, so the turn is rate-limited to 300 degrees per second and pitch is
             // ignored.
-            Quaternion ourSie = this.transform.rotation;
+            Quaternion savedRotation = this.transform.rotation;
             this.transform.forward = walkPoints[nowPoint].position - this.transform.position;
             Vector3 targetEuler = new Vector3(0, this.transform.eulerAngles.y, 0);
-            this.transform.rotation = ourSie;
+            this.transform.rotation = savedRotation;
             this.transform.rotation = Quaternion.RotateTowards(this.transform.rotation, Quaternion.Euler(targetEuler), 300 * Time.deltaTime);
 
             this.transform.Translate(0, 0, walkForwardSpeed * SpeedScale * Time.deltaTime);

@@ -247,12 +247,12 @@ public class TextChangeAnimation : MonoBehaviour
     /// </summary>
     private void TimerChange()
     {
-        var addNum = GetAddNum();
+        var progress = GetAddNum();
         // Elapsed fraction of changeTime times the distance, truncated toward the start value.
-        currentNum = startNum + (int) (GetTargetNum() * addNum);
+        currentNum = startNum + (int) (GetTargetNum() * progress);
         // At or past the full time the exact target is forced, so truncation never leaves it one
         // short.
-        if (addNum >= 1)
+        if (progress >= 1)
         {
             currentNum = targetNum;
             isEnd = true;

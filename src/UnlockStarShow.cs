@@ -78,9 +78,9 @@ public class UnlockStarShow : MonoBehaviour
         needNum.text = GameConfiguration.NeedUnlockStar.ToString();
     }
 
-    float GetRealValue(float p1, float p2, float cz)
+    float GetRealValue(float p1, float p2, float fraction)
     {
-        return p1 + (p2 - p1)*cz;
+        return p1 + (p2 - p1)*fraction;
     }
 
     // Update is called once per frame
